@@ -62,7 +62,11 @@ public static class Example
                 frames = Math.Max(1, (int)Math.Round(float.Parse(words[1]) / Time.deltaTime));
                 break;
             case "hit":
-                GameObject.Find("Plane").SendMessage("OnCollisionEnter2D", new Collision2D());
+                GameObject plane = GameObject.Find("Plane");
+                if (plane)
+                {
+                    plane.SendMessage("OnCollisionEnter2D", new Collision2D());
+                }
                 break;
             case "pass":
                 ScoreWall wall = (ScoreWall)Object.FindObjectOfType(typeof(ScoreWall));

@@ -153,7 +153,8 @@ namespace UnityEngine
             }
         }
 
-        // What the player does on quitting: every object is destroyed and the prefs are written
+        // What the player does on quitting: every object is destroyed and the prefs are written;
+        // the next launch reads them afresh
         public static void Quit()
         {
             foreach (GameObject go in objects.ToArray())
