@@ -134,6 +134,7 @@ public class Facebook : MonoBehaviour {
 		for(int i = 0; i < num; i++){
 			AndroidJavaObject appInfo = appList.Call<AndroidJavaObject>("get", i);
 			string pkg = appInfo.Get<string>("packageName");
+			appInfo.Dispose();
 			if(pkg.CompareTo(package) == 0){
 				return true;
 			}

@@ -154,15 +154,6 @@ public class Main : AdvBehaviour
 		
 		AdMobPlugin.ShowBannerView();		
 
-		int savedHighestScore = PlayerPrefs.GetInt("highestScore");
-		
-		Facebook facebook = GameObject.Find("GAMEOVERSOCIAL").GetComponent<Facebook>();
-		facebook.twitterText = string.Format("My Flappy Thunderbolt highscore is {0}! Try to beat me! {1}",
-											 savedHighestScore,
-											 "https://play.google.com/store/apps/details?id=com.example.flappythunderbolt");
-		
-		
-		
 		handlingGameLost = true;
 		
 		Plane p = GameObject.Find("Plane").GetComponent<Plane>();
@@ -198,6 +189,14 @@ public class Main : AdvBehaviour
 					GoogleAnalytics.instance.TrackEvent("highscore", highestScore.ToString());
 				}			
 			}
+			
+			// The share text is built once a new best is saved, so it shares that best.
+			int savedHighestScore = PlayerPrefs.GetInt("highestScore");
+			
+			Facebook facebook = GameObject.Find("GAMEOVERSOCIAL").GetComponent<Facebook>();
+			facebook.twitterText = string.Format("My Flappy Thunderbolt highscore is {0}! Try to beat me! {1}",
+												 savedHighestScore,
+												 "https://play.google.com/store/apps/details?id=com.example.flappythunderbolt");
 			
 			// Track the moving score average
 			movingScoreAverage = PlayerPrefs.GetFloat(MOVING_SCORE_AVERAGE_KEY);

@@ -42,6 +42,12 @@ public class Plane : MonoBehaviour {
     /// </summary>
     public void OnCollisionEnter2D(Collision2D collision) 
     {
+        // Collisions still reach the script once the lost game has disabled it
+        if (!enabled)
+        {
+            return;
+        }
+
         // Explosion
         GameObject exp = Instantiate(explosionEffect, gameObject.transform.position, Quaternion.identity) as GameObject;
         Destroy(exp, 2);

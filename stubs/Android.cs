@@ -6,7 +6,7 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class AndroidJavaObject
+    public class AndroidJavaObject : IDisposable
     {
         object mTarget;
         Type mType;
@@ -25,6 +25,12 @@ namespace UnityEngine
         public T Get<T>(string fieldName)
         {
             return Wrap<T>(mType.GetField(fieldName).GetValue(mTarget));
+        }
+
+        // Releases the reference; a call after this fails
+        public void Dispose()
+        {
+            mTarget = null;
         }
 
         static T Wrap<T>(object value)

@@ -213,6 +213,7 @@ public class JobTests : Launch
         Start("GameScene", "tap", "wait 0.2", "pass", "hit");
         Assert.Contains("label \"Nice score!\"", Do("wait 1.8", "look"));
         Assert.Equal(1, PlayerPrefs.GetInt("highestScore"));
+        Assert.Contains("highscore+is+1!", Do("click 530 260"));
     }
 
     [Theory]
