@@ -108,6 +108,6 @@ public class GoogleAnalytics : MonoBehaviour
 
     private void DoHTTPPost(WWWForm form)
     {
-        var w = new WWW(ANALYTICS_URL, form);
+        new WWW(ANALYTICS_URL, form);
     }
 }

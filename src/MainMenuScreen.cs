@@ -45,8 +45,7 @@ public class MainMenuScreen : AdvBehaviour {
         }
 
         int score = PlayerPrefs.GetInt("highestScore");
-        Facebook fbc = fb.GetComponent<Facebook>();
-        fbc.twitterText = string.Format("My Flappy Thunderbolt highscore is {0}! Try to beat me! {1}", score, "https://play.google.com/store/apps/details?id=com.evlara.flappythunderbolt");
+        fb.twitterText = string.Format("My Flappy Thunderbolt highscore is {0}! Try to beat me! {1}", score, "https://play.google.com/store/apps/details?id=com.evlara.flappythunderbolt");
     }
 
     // Update is called once per frame
