@@ -48,7 +48,7 @@ public class Game : MonoBehaviour {
     // Pixel coordinates to [0, 1]
     public static Vector2 ScreenToRelative(Vector2 screen)
     {
-        return new Vector2(1.0f * screen.x / Screen.width, 1.0f * screen.y / Screen.height);
+        return new Vector2(screen.x / Screen.width, screen.y / Screen.height);
     }
 
     // Convert a screen to relative rect [0, 1]
@@ -56,14 +56,14 @@ public class Game : MonoBehaviour {
     {
         // Width and height scale by the same factors as position, so the rect keeps its share of
         // the screen.
-        return new Rect(1.0f * screen.xMin / Screen.width, 1.0f * screen.yMin / Screen.height,
-            1.0f * screen.width / Screen.width, 1.0f * screen.height / Screen.height); 
+        return new Rect(screen.xMin / Screen.width, screen.yMin / Screen.height,
+            screen.width / Screen.width, screen.height / Screen.height); 
     }
 
     // Convert a relative to screen rect (px)
     public static Rect RelativeToScreen(Rect relative)
     {
-        return new Rect(1.0f * relative.xMin * Screen.width, 1.0f * relative.yMin * Screen.height,
-            1.0f * relative.width * Screen.width, 1.0f * relative.height * Screen.height);
+        return new Rect(relative.xMin * Screen.width, relative.yMin * Screen.height,
+            relative.width * Screen.width, relative.height * Screen.height);
     }
 }

@@ -57,7 +57,7 @@ public class ReviveUI : MonoBehaviour
 		GUIStyle numbersStyle = new GUIStyle();
 		// The font scales with screen height from a 600-pixel reference; at 1200 pixels tall it is
 		// 140.
-		numbersStyle.fontSize = (int)(70f * ((float)Screen.height / 600f));
+		numbersStyle.fontSize = (int)(70f * (Screen.height / 600f));
 		numbersStyle.fontStyle = FontStyle.Bold;
 		// Counts of 0 or 1 are drawn red, 2 and up black.
 		if (numDiamonds < 2) 

@@ -21,7 +21,7 @@ public class UnitySingleton<T> : MonoBehaviour where T : UnitySingleton<T>
                     {
                         _mInstance = managers[0];
                         _mInstance.name = typeof (T).Name; //and name it after this instance
-                        return _mInstance as UnitySingleton<T>;
+                        return _mInstance;
                     }
                     else //multiple instances, print error
                     {
@@ -38,7 +38,7 @@ public class UnitySingleton<T> : MonoBehaviour where T : UnitySingleton<T>
                 _mInstance = go.GetComponent<T>();
                 DontDestroyOnLoad(go); //get it to be permanent
             }
-            return _mInstance as UnitySingleton<T>; //return the _mInstance
+            return _mInstance; //return the _mInstance
         }
 		set 
 		{
